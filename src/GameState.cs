@@ -1,0 +1,6 @@
+/// <summary>
+/// Whether the match is still on.
+/// </summary>
+public enum GameState {
+	Playing, GameOver
+}

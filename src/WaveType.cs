@@ -1,0 +1,6 @@
+/// <summary>
+/// Who sent a wave.
+/// </summary>
+public enum WaveType {
+	Player, Enemy
+}
