@@ -68,7 +68,7 @@ namespace UnityEngine
 			destroyed.Clear ();
 		}
 
-		private static List<T> InPlay<T>()
+		internal static List<T> InPlay<T>()
 		{
 			return objects.Where (o => o.activeSelf).SelectMany (o => o.components.OfType<T> ()).ToList ();
 		}

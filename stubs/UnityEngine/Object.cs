@@ -28,6 +28,12 @@ namespace UnityEngine
 			return clone;
 		}
 
+		// The components of that type on the objects in play.
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			return Engine.InPlay<T> ().ToArray ();
+		}
+
 		// Takes the object out of play at the end of the frame.
 		public static void Destroy(Object obj)
 		{
