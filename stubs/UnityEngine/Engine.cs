@@ -57,10 +57,9 @@ namespace UnityEngine
 					now.Add ((a, b));
 					if (touching.Contains ((a, b)))
 						continue;
-					foreach (MonoBehaviour behaviour in a.gameObject.components.OfType<MonoBehaviour> ().ToList ())
-						Send (behaviour, "OnTriggerEnter", b);
-					foreach (MonoBehaviour behaviour in b.gameObject.components.OfType<MonoBehaviour> ().ToList ())
-						Send (behaviour, "OnTriggerEnter", a);
+					foreach ((Collider self, Collider other) in new[] { (a, b), (b, a) })
+						foreach (MonoBehaviour behaviour in self.gameObject.components.OfType<MonoBehaviour> ().ToList ())
+							Send (behaviour, "OnTriggerEnter", other);
 				}
 			touching = now;
 
