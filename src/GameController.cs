@@ -21,7 +21,7 @@ public class GameController : MonoBehaviour {
 
 	public static AudioClip[] waveShotAudio;
 	public static AudioClip[] waveChargeAudio;
-	public static AudioClip reverdAudio;
+	public static AudioClip reverbAudio;
 	public static AudioClip waveShrinkAudio;
 	public static AudioClip waveDestroyAudio;
 	public static AudioClip playerHitAudio;
@@ -80,7 +80,7 @@ public class GameController : MonoBehaviour {
 		waveChargeAudio [1] = Resources.Load<AudioClip> ("Charge 3");
 		waveChargeAudio [2] = Resources.Load<AudioClip> ("Charge 4");
 
-		reverdAudio = Resources.Load<AudioClip> ("Reverb");
+		reverbAudio = Resources.Load<AudioClip> ("Reverb");
 		waveShrinkAudio = Resources.Load<AudioClip> ("Wave Shrunk");
 		waveDestroyAudio = Resources.Load<AudioClip> ("Wave Destroyed");
 		playerHitAudio = Resources.Load<AudioClip> ("Player Hit Static");

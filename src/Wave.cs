@@ -65,7 +65,7 @@ public class Wave : MonoBehaviour {
 		//Once the wave reaches or passes its rebound point, it ends
 		float travelled = transform.position.x * heading.x + transform.position.z * heading.z;
 		if (travelled >= reboundLocation * (heading.x + heading.z))
-			End (GameController.reverdAudio);
+			End (GameController.reverbAudio);
 	}
 
 	void OnTriggerEnter(Collider other)
