@@ -34,7 +34,7 @@ public class GameController : MonoBehaviour {
 	private Direction spawnDirection;
 	private float enemySpawnTime;
 	private float spawnTimer;
-    private int velocityMulitplier;
+    private int velocityMultiplier;
 	private float challengeTimer;
 	private float scoreTimer;
 	private GameState gameState;
@@ -107,7 +107,7 @@ public class GameController : MonoBehaviour {
 
         SetEnemySpawnTime();
         spawnTimer = 0;
-        velocityMulitplier = 1;
+        velocityMultiplier = 1;
 		scoreTimer = 0;
 		challengeTimer = 0;
 		gameState = GameState.Playing;
@@ -211,7 +211,7 @@ public class GameController : MonoBehaviour {
 			WaveType.Enemy, 
 			RandomRangeInt(1, 4), 
 			spawnDirection, 
-			spawnVelocity * velocityMulitplier,
+			spawnVelocity * velocityMultiplier,
 			0.0f);
     }
 
@@ -240,23 +240,23 @@ public class GameController : MonoBehaviour {
 		case 0:
 			waveShotRotation.z = 180.0f;
 			spawnDirection = Direction.Down;
-            velocityMulitplier = 1;
+            velocityMultiplier = 1;
 			break;
 		case 1:
 			waveShotRotation.z = 0.0f;
 			spawnDirection = Direction.Up;
-            velocityMulitplier = 1;
+            velocityMultiplier = 1;
             break;
 		case 2:
 			waveShotRotation.z = -90.0f;
 			spawnDirection = Direction.Right;
             // Horizontal waves travel at twice the speed, as the player's Left and Right shots do.
-            velocityMulitplier = 2;
+            velocityMultiplier = 2;
             break;
 		case 3:
 			waveShotRotation.z = 90.0f;
 			spawnDirection = Direction.Left;
-            velocityMulitplier = 2;
+            velocityMultiplier = 2;
             break;
 		}
 		return spawnSelect;

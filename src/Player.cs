@@ -28,7 +28,7 @@ public class Player : MonoBehaviour
     private float coolDownTimer;
 	private Vector3[] spawnLocations;
 	private float[] reboundLocations;
-    private int velocityMulitplier;
+    private int velocityMultiplier;
 	private AudioSource chargeLevelAPly;
 	private AudioSource chargingAPly;
 	private AudioSource turnAPly;
@@ -77,7 +77,7 @@ public class Player : MonoBehaviour
 		waveShotRotation = waveShot.transform.rotation.eulerAngles;
 		playerFireState = FireState.Idle;
 		dead = false;
-        velocityMulitplier = 1;
+        velocityMultiplier = 1;
 
     }
 
@@ -134,7 +134,7 @@ public class Player : MonoBehaviour
             playerRotationAngle.y = -90.0f;
             waveShotRotation.z = 0.0f;
             playerDirection = Direction.Up;
-            velocityMulitplier = 1;
+            velocityMultiplier = 1;
 
 			turnAPly.Play();
         }
@@ -143,7 +143,7 @@ public class Player : MonoBehaviour
             playerRotationAngle.y = 90.0f;
             waveShotRotation.z = 180.0f;
             playerDirection = Direction.Down;
-            velocityMulitplier = 1;
+            velocityMultiplier = 1;
 
 			turnAPly.Play();
 		}
@@ -152,7 +152,7 @@ public class Player : MonoBehaviour
 			playerRotationAngle.y = 180.0f;
 			waveShotRotation.z = 90.0f;
 			playerDirection = Direction.Left;
-			velocityMulitplier = 2;
+			velocityMultiplier = 2;
 			turnAPly.Play();
 		} 
 		else if (Input.GetKeyDown(KeyCode.RightArrow))
@@ -160,7 +160,7 @@ public class Player : MonoBehaviour
 			playerRotationAngle.y = 0.0f;
 			waveShotRotation.z = -90.0f;
 			playerDirection = Direction.Right;
-			velocityMulitplier = 2;
+			velocityMultiplier = 2;
 			turnAPly.Play();
 		}
 
@@ -222,7 +222,7 @@ public class Player : MonoBehaviour
 			WaveType.Player, 
 			chargeLevel, 
 			playerDirection, 
-			playerWaveVelocity * velocityMulitplier,
+			playerWaveVelocity * velocityMultiplier,
 			GetReboundLocation());
     
         //Reset Elasped Charge Time & Charge Level
