@@ -24,7 +24,7 @@ public class Player : MonoBehaviour
 	private Vector3 waveShotRotation;
 	private FireState playerFireState;
     private int chargeLevel;
-    private float elaspedChargeTime;
+    private float elapsedChargeTime;
     private float coolDownTimer;
 	private Vector3[] spawnLocations;
 	private float[] reboundLocations;
@@ -39,7 +39,7 @@ public class Player : MonoBehaviour
     void Start()
     {
 		//Intialize elapsed Charge Time, Cool Down and Charge Level
-        elaspedChargeTime = 0;
+        elapsedChargeTime = 0;
         // The cool-down counts down at 100 units per second, so coolDown is measured in hundredths
         // of a second.
         coolDownTimer = coolDown;
@@ -198,12 +198,12 @@ public class Player : MonoBehaviour
 
 	void ChargeWave(float t)
 	{
-		elaspedChargeTime += t;
+		elapsedChargeTime += t;
 
 		// Each level needs another chargeLevelTime of held time, measured at 100 units per second,
 		// and the level stops at 4. With chargeLevelTime at 50, level 2 arrives at 0.5 seconds and
 		// level 4 at 1.5 seconds. Only one level can be gained per call.
-		if (elaspedChargeTime - ((chargeLevel - 1) * chargeLevelTime) >= chargeLevelTime &&
+		if (elapsedChargeTime - ((chargeLevel - 1) * chargeLevelTime) >= chargeLevelTime &&
             chargeLevel < 4)
 		{
 			chargeLevel++;
@@ -225,8 +225,8 @@ public class Player : MonoBehaviour
 			playerWaveVelocity * velocityMultiplier,
 			GetReboundLocation());
     
-        //Reset Elasped Charge Time & Charge Level
-        elaspedChargeTime = 0;
+        //Reset Elapsed Charge Time & Charge Level
+        elapsedChargeTime = 0;
         chargeLevel = 1;
 		// Firing happens in a single frame and goes straight into cool-down, so there is never
 		// more than one wave per release.
