@@ -184,11 +184,11 @@ public class GameController : MonoBehaviour {
 		string time;
 		// For 125.7 seconds this gives 2 minutes and 5 seconds, shown as "2:05"; minutes have no
 		// padding and no upper limit.
-		int startSeconds = (int)Mathf.Floor (scoreTimer);
-		int minutes = startSeconds / 60;
+		int totalSeconds = (int)Mathf.Floor (scoreTimer);
+		int minutes = totalSeconds / 60;
 		time = minutes + ":";
-		int seconds = startSeconds % 60;
-		time += (seconds).ToString ("00");
+		int seconds = totalSeconds % 60;
+		time += seconds.ToString ("00");
 		return time;
 	}
 
